@@ -121,7 +121,8 @@ public class Level7 : MonoBehaviour {
         mins = mins % 60;
 
         float milisecs = (time * 100) % 100;
-        Timer.text = string.Format("{0:00} : {1:00} : {2:000}", mins, secs, milisecs);
+        if (!oneTime2)
+            Timer.text = string.Format("{0:00} : {1:00} : {2:000}", mins, secs, milisecs);
         // oneTime2 makes the timeout run once. It shakes the camera, and Loss follows 3 seconds
         // later unless a win has already set wonlose.
         if ( time <= 0 && oneTime2 == false)
