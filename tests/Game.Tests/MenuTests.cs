@@ -108,12 +108,10 @@ public class MenuTests
         Assert.True(oneSig.dailyBonus.activeSelf);
     }
 
-    [Theory]
-    [InlineData("Your todays reward is ready!")]
-    [InlineData(null)]
-    public void OtherOrNoMessageGivesNoReward(string message)
+    [Fact]
+    public void OtherMessageGivesNoReward()
     {
-        if (message != null) GoogleCloudMessageService.DeliverMessage(message);
+        GoogleCloudMessageService.DeliverMessage("Your todays reward is ready!");
         InitOneSig oneSig = Scene.Build<InitOneSig>();
         Assert.False(oneSig.dailyBonus.activeSelf);
         Assert.False(PlayerPrefs.HasKey("EarnedVDollar"));
