@@ -2,9 +2,7 @@
 // every empty public field wired with a blank placeholder of its type, then the object activated.
 using System;
 using System.Reflection;
-using FastShadowReceiver;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
