@@ -22,6 +22,11 @@ public class InitOneSig : MonoBehaviour {
 
 	}
 	
+	void OnDestroy(){
+		GoogleCloudMessageService.ActionCMDRegistrationResult -= HandleActionCMDRegistrationResult;
+		GoogleCloudMessageService.ActionCouldMessageLoaded -= OnMessageLoaded;
+	}
+	
 	void LoadLastMessage(){
 		SA_Singleton<GoogleCloudMessageService>.instance.LoadLastMessage();
 	}
@@ -37,7 +42,8 @@ public class InitOneSig : MonoBehaviour {
 	}
 	
 	void OnMessageLoaded(string msg) {
-		if(msg=="Your todays reward is ready"){
+		if(msg=="Your todays reward is ready" && PlayerPrefs.GetString("DailyRewardDay")!=System.DateTime.Today.ToString("yyyyMMdd")){
+			PlayerPrefs.SetString("DailyRewardDay",System.DateTime.Today.ToString("yyyyMMdd"));
 			PlayerPrefs.SetInt("OppoMsg",1);
 			dailyBonus.SetActive(true);
 			dailyReward = (int)UnityEngine.Random.Range(500f,1500f);
@@ -55,7 +61,8 @@ public class InitOneSig : MonoBehaviour {
 	
 	void HandleNotification(string message, Dictionary<string, object> additionalData, bool isActive) {	
 		
-		if(message=="Your todays reward is ready"){
+		if(message=="Your todays reward is ready" && PlayerPrefs.GetString("DailyRewardDay")!=System.DateTime.Today.ToString("yyyyMMdd")){
+			PlayerPrefs.SetString("DailyRewardDay",System.DateTime.Today.ToString("yyyyMMdd"));
 			PlayerPrefs.SetInt("OppoMsg",1);
 			dailyBonus.SetActive(true);
 			dailyReward = (int)UnityEngine.Random.Range(500f,1500f);

@@ -211,6 +211,12 @@ public void Loss(){
 	wonlose=true;
 	fuelDamageObject.SetActive(true);
 	CarControl.SetActive(false);
+if(playerCar.GetComponent<HitAndRun>().slowMotionON)
+	{
+		Time.timeScale = 1;
+		Time.fixedDeltaTime *= slowFactor;
+		Time.maximumDeltaTime *= slowFactor;
+	}
 	Destroy(GameObject.Find("copCar"));
 	Destroy(GameObject.Find("Cop_1"));
 	Destroy(GameObject.Find("Cop_2"));

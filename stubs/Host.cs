@@ -68,7 +68,8 @@ namespace UnityEngine
             for (int i = 0; i < frames; i++) Step(step);
         }
 
-        // One frame: pending Starts, FixedUpdate, Update, due Invokes, LateUpdate, then due Destroys.
+        // One frame: pending Starts, FixedUpdate, Update, due Invokes, LateUpdate, then due Destroys
+        // (OnDestroy is called on each script that woke).
         public static void Step(float seconds = 1f / 60f)
         {
             Time.deltaTime = seconds * Time.timeScale;
@@ -129,6 +130,7 @@ namespace UnityEngine
                 }
                 else if (d.target is Component c && !(c is Transform))
                 {
+                    if (c is MonoBehaviour s && s.awoken && !c.destroyed) Call(s, "OnDestroy", null);
                     c.destroyed = true;
                     c.gameObject.components.Remove(c);
                 }
@@ -143,7 +145,11 @@ namespace UnityEngine
         static void MarkDestroyed(GameObject go)
         {
             go.destroyed = true;
-            foreach (Component c in go.components) c.destroyed = true;
+            foreach (Component c in go.components)
+            {
+                if (c is MonoBehaviour s && s.awoken && !c.destroyed) Call(s, "OnDestroy", null);
+                c.destroyed = true;
+            }
             foreach (Transform child in go.transform.children) MarkDestroyed(child.gameObject);
         }
 

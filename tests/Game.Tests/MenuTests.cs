@@ -106,6 +106,25 @@ public class MenuTests
         Assert.Equal((100 + reward).ToString(), oneSig.cashManager.VDTxt.text);
         Assert.Equal(1, PlayerPrefs.GetInt("OppoMsg"));
         Assert.True(oneSig.dailyBonus.activeSelf);
+
+        UnityEngine.Object.Destroy(oneSig.gameObject);
+        Host.Step();
+        InitOneSig reloaded = Scene.Build<InitOneSig>();
+        Assert.Equal(100 + reward, PlayerPrefs.GetInt("EarnedVDollar"));
+        Assert.False(reloaded.dailyBonus.activeSelf);
+    }
+
+    [Fact]
+    public void RewardLoadedAfterASceneReloadIsGivenOnceByTheNewScene()
+    {
+        PlayerPrefs.SetInt("EarnedVDollar", 100);
+        InitOneSig first = Scene.Build<InitOneSig>();
+        UnityEngine.Object.Destroy(first.gameObject);
+        Host.Step();
+        GoogleCloudMessageService.DeliverMessage("Your todays reward is ready");
+        InitOneSig reloaded = Scene.Build<InitOneSig>();
+        Assert.True(reloaded.dailyBonus.activeSelf);
+        Assert.Equal(100 + int.Parse(reloaded.DailyBonusAmount.text), PlayerPrefs.GetInt("EarnedVDollar"));
     }
 
     [Fact]

@@ -181,4 +181,18 @@ public class MissionTests
         level.Loss();
         Assert.Equal("\"Busted\"", level.LostTxt.text);
     }
+
+    [Fact]
+    public void Level1LostInSlowMotionRestoresNormalTime()
+    {
+        Level1 level = Scene.Mission<Level1>();
+        Scene.Player().GetComponent<HitAndRun>().slowMotionON = true;
+        Time.timeScale = 1f / 30;
+        Time.fixedDeltaTime = 0.02f / 30;
+        Time.maximumDeltaTime = 1f / 3f / 30;
+        level.Loss();
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(0.02f, Time.fixedDeltaTime, 5);
+        Assert.Equal(1f / 3f, Time.maximumDeltaTime, 5);
+    }
 }
