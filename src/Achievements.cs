@@ -18,12 +18,19 @@ public class Achievements : MonoBehaviour {
     GetComponent<AudioSource> ().PlayOneShot (sound);
     
     if(GooglePlayConnection.state!= GPConnectionState.STATE_CONNECTED) {
+			GooglePlayConnection.ActionConnectionResultReceived += OnConnectionResult;
 			SA_Singleton<GooglePlayConnection>.Instance.connect();
+			return;
 		}
 		
 		
 		SA_Singleton<GooglePlayManager>.Instance.ShowAchievementsUI();
 		
 		
+  }
+
+  void OnConnectionResult(GooglePlayConnectionResult result) {
+		GooglePlayConnection.ActionConnectionResultReceived -= OnConnectionResult;
+		SA_Singleton<GooglePlayManager>.Instance.ShowAchievementsUI();
   }
 }

@@ -20,6 +20,7 @@ public class InitBillingGPlay : MonoBehaviour {
 	}
 	
 	private void ActionConnectionResultReceived(GooglePlayConnectionResult result) {
+		GooglePlayConnection.ActionConnectionResultReceived -= ActionConnectionResultReceived;
 		if(result.IsSuccess) {
 		} else {
 		}

@@ -31,7 +31,9 @@ public class LBGoogle : MonoBehaviour {
 		GetComponent<AudioSource> ().PlayOneShot(sound);
 		
 		if(GooglePlayConnection.state!= GPConnectionState.STATE_CONNECTED) {
+			GooglePlayConnection.ActionConnectionResultReceived += OnConnectionResult;
 			SA_Singleton<GooglePlayConnection>.Instance.connect();
+			return;
 		}
 		
 		
@@ -39,6 +41,12 @@ public class LBGoogle : MonoBehaviour {
 		GooglePlayManager.ActionLeaderboardsLoaded += OnLeaderBoardsLoaded;
 		SA_Singleton<GooglePlayManager>.Instance.LoadLeaderBoards ();
 		
+	}
+	
+	private void OnConnectionResult(GooglePlayConnectionResult result) {
+		GooglePlayConnection.ActionConnectionResultReceived -= OnConnectionResult;
+		GooglePlayManager.ActionLeaderboardsLoaded += OnLeaderBoardsLoaded;
+		SA_Singleton<GooglePlayManager>.Instance.LoadLeaderBoards ();
 	}
 		
 		

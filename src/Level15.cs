@@ -82,13 +82,13 @@ public class Level15 : MonoBehaviour
 						Application.LoadLevel ("Scene3Level");
 				}
 				if (startTimer) {
-						// Timer format: with time 75.5, minutes is 1, seconds is 15.5 and
-						// milliseconds is 50. The first frame shows about "00 : 15 : 000".
+						// Timer format: with time 75.5, minutes is 1, seconds is 15 and
+						// milliseconds is 50. The first frame shows about "00 : 14 : 098".
 						time -= Time.deltaTime;
-						float seconds = time % 60;
+						int seconds = (int)(time % 60);
 						int fraction = (int)(time / 60);
 						int minutes = fraction % 60;
-						float milliseconds = (time * 100) % 100;
+						int milliseconds = (int)((time * 100) % 100);
 						if (oneTime2 == false) {
 								Timer.text = string.Format ("{0:00} : {1:00} : {2:000}", minutes, seconds, milliseconds);
 								

@@ -115,21 +115,22 @@ public class Level7 : MonoBehaviour {
 
         //timer 
         time -= Time.deltaTime;
-        float secs = time % 60;//Use the euclidean division for the seconds.
+        int secs = (int)(time % 60);//Use the euclidean division for the seconds.
         int mins = (int)time / 60;
 
         mins = mins % 60;
 
-        float milisecs = (time * 100) % 100;
+        int milisecs = (int)((time * 100) % 100);
         if (!oneTime2)
             Timer.text = string.Format("{0:00} : {1:00} : {2:000}", mins, secs, milisecs);
-        // oneTime2 makes the timeout run once. It shakes the camera, and Loss follows 3 seconds
-        // later unless a win has already set wonlose.
+        // oneTime2 makes the timeout run once. It shakes the camera unless a result is already
+        // shown, and Loss follows 3 seconds later unless a win has already set wonlose.
         if ( time <= 0 && oneTime2 == false)
         {
             oneTime2 = true;
             Timer.text = "0";
-            cameraShake.enabled = true;
+            if (!wonlose)
+                cameraShake.enabled = true;
             Invoke("Loss", 3f);
 
         }

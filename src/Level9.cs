@@ -118,8 +118,8 @@ public class Level9 : MonoBehaviour {
             time -= Time.deltaTime;
 
             // Example: time 75.5 shows "01 : 15 : 050". The left field is minutes, wrapped at 60.
-            var seconds = time % 60;//Use the euclidean division for the seconds.
-            var fraction = (time * 100) % 100;
+            var seconds = (int)(time % 60);//Use the euclidean division for the seconds.
+            var fraction = (int)((time * 100) % 100);
             int i = (int)time / 60;
             int left = i % 60;
 
@@ -132,7 +132,8 @@ public class Level9 : MonoBehaviour {
             {
                 oneTime2 = true;
                 Timer.text = "0";
-                cameraShake.enabled = true;
+                if (!wonlose)
+                    cameraShake.enabled = true;
                 Invoke("Loss", 3f);
             }
         }

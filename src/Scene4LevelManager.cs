@@ -227,8 +227,7 @@ public class Scene4LevelManager : MonoBehaviour {
 		float fillAmount = fuelBar.fillAmount;
 		fillAmount = 1-fillAmount;
 		amount= fillAmount*250.0f;
-		// The shown price is truncated toward zero. RefillUsingVD charges the truncated value but
-		// compares the balance with the unrounded amount.
+		// The shown price is truncated toward zero; RefillUsingVD checks and charges that value.
 		int amountPrint = (int)amount;
 		
 		
@@ -278,7 +277,7 @@ public class Scene4LevelManager : MonoBehaviour {
 		GetComponent<AudioSource>().PlayOneShot(sound);
 		carNo = PlayerPrefs.GetInt("CarInUse");
 		// amount is only set by RefillUI, so that popup must have been opened first.
-		if(PlayerPrefs.GetInt("EarnedVDollar") >= amount)
+		if(PlayerPrefs.GetInt("EarnedVDollar") >= (int)amount)
 		{
 			PlayerPrefs.SetInt("EarnedVDollar",PlayerPrefs.GetInt("EarnedVDollar")-(int)amount);
 			fuelBar.fillAmount = 1.0f;
@@ -305,7 +304,7 @@ public class Scene4LevelManager : MonoBehaviour {
 	{
 		GetComponent<AudioSource>().PlayOneShot(sound);
 		carNo = PlayerPrefs.GetInt("CarInUse");
-		if(PlayerPrefs.GetInt("EarnedVDollar") >= amount2)
+		if(PlayerPrefs.GetInt("EarnedVDollar") >= (int)amount2)
 		{
 			PlayerPrefs.SetInt("EarnedVDollar",PlayerPrefs.GetInt("EarnedVDollar")-(int)amount2);
 			DamageBar.fillAmount = 1.0f;

@@ -149,17 +149,17 @@ public class CarShopTests
         PlayerPrefs.SetInt("CarInUse", 2);
         PlayerPrefs.SetFloat("FuelPP2", 0.05f);
         PlayerPrefs.SetFloat("DamagePP2", 0.03f);
-        PlayerPrefs.SetInt("EarnedVDollar", 237);
+        PlayerPrefs.SetInt("EarnedVDollar", 236);
         Scene4LevelManager shop = Shop();
 
         shop.RefillUI();
         shop.RefillUsingVD();
         Assert.True(shop.InsufficientVD.activeSelf);
         Assert.Equal(0.05f, PlayerPrefs.GetFloat("FuelPP2"));
-        PlayerPrefs.SetInt("EarnedVDollar", 238);
+        PlayerPrefs.SetInt("EarnedVDollar", 237);
         shop.RefillUsingVD();
-        Assert.Equal(1, PlayerPrefs.GetInt("EarnedVDollar"));
-        Assert.Equal("1", shop.cashManager.VDTxt.text);
+        Assert.Equal(0, PlayerPrefs.GetInt("EarnedVDollar"));
+        Assert.Equal("0", shop.cashManager.VDTxt.text);
         Assert.Equal(1f, PlayerPrefs.GetFloat("FuelPP2"));
         Assert.Equal(1f, shop.fuelBar.fillAmount);
         Assert.False(shop.RefillPopUp.activeSelf);

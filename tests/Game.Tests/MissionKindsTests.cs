@@ -97,7 +97,7 @@ public class MissionKindsTests
     public void J14_Level7BombPlantedInTimeWins()
     {
         Level7 level = Scene.Mission<Level7>();
-        Assert.StartsWith("01 : 30 : ", level.Timer.text);
+        Assert.StartsWith("01 : 29 : ", level.Timer.text);
         level.BombDownClick();
         Assert.True(level.BombBarObject.activeSelf);
         Host.Run(1f);
