@@ -69,7 +69,7 @@ namespace UnityEngine
         }
 
         // One frame: pending Starts, FixedUpdate, Update, due Invokes, LateUpdate, then due Destroys
-        // (OnDestroy is called on each script that woke).
+        // (a destroyed object's scripts that woke get OnDestroy).
         public static void Step(float seconds = 1f / 60f)
         {
             Time.deltaTime = seconds * Time.timeScale;
@@ -130,7 +130,6 @@ namespace UnityEngine
                 }
                 else if (d.target is Component c && !(c is Transform))
                 {
-                    if (c is MonoBehaviour s && s.awoken && !c.destroyed) Call(s, "OnDestroy", null);
                     c.destroyed = true;
                     c.gameObject.components.Remove(c);
                 }
