@@ -21,7 +21,7 @@ public class CarShopTests
     }
 
     [Fact]
-    public void J6_CarShopCyclesCarsAndStartsTheLevel()
+    public void CarShopCyclesCarsAndStartsTheLevel()
     {
         PlayerPrefs.SetInt("CarInUse", 4);
         PlayerPrefs.SetFloat("FuelPP0", 0.5f);

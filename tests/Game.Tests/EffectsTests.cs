@@ -8,7 +8,7 @@ public class EffectsTests
     static void Near(float expected, float actual, float tolerance = 0.01f) { Assert.InRange(actual, expected - tolerance, expected + tolerance); }
 
     [Fact]
-    public void J18_SceneEffectsMoveAndTurnTheirObjects()
+    public void SceneEffectsMoveAndTurnTheirObjects()
     {
         MoveForward mover = Scene.Build<MoveForward>();
         Rotation spinner = Scene.Build<Rotation>(r => r.rotSpeed = 90f);

@@ -20,7 +20,7 @@ public class FuelDamageTests
     }
 
     [Fact]
-    public void J17_DrivingUsesFuelAndHitsDamageTheChosenCar()
+    public void DrivingUsesFuelAndHitsDamageTheChosenCar()
     {
         PlayerPrefs.SetFloat("FuelPP0", 0.3f);
         PlayerPrefs.SetFloat("DamagePP0", 0.3f);

@@ -26,7 +26,7 @@ public class LevelSelectTests
     }
 
     [Fact]
-    public void J5_LevelSelectShowsStarsAndOpensTheChosenLevel()
+    public void LevelSelectShowsStarsAndOpensTheChosenLevel()
     {
         StarLevelManager levelSelect = Open("32109999999999999");
         Assert.Equal("★  ★  ★", levelSelect.starLevel[0].text);

@@ -8,7 +8,7 @@ public class MenuTests
     public MenuTests() { Scene.Fresh(); }
 
     [Fact]
-    public void J1_FirstStartSetsDefaultsAndKeepsExistingKeys()
+    public void FirstStartSetsDefaultsAndKeepsExistingKeys()
     {
         PlayerPrefs.SetInt("xP", 40);
         Scene.Build<Scene0Init>();
@@ -29,7 +29,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J2_SplashFadesOutConnectsAndLoadsTheStore()
+    public void SplashFadesOutConnectsAndLoadsTheStore()
     {
         InitBillingGPlay splash = Scene.Build<InitBillingGPlay>();
         Image overlay = splash.fadeOut.overlay;
@@ -48,7 +48,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J3_MainMenuCountsStartsAndAnswersItsButtons()
+    public void MainMenuCountsStartsAndAnswersItsButtons()
     {
         GameObject offer = null;
         for (int start = 1; start <= 3; start++)
@@ -93,7 +93,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J4_TodaysRewardMessageCreditsWholeHundreds()
+    public void TodaysRewardMessageCreditsWholeHundreds()
     {
         PlayerPrefs.SetInt("EarnedVDollar", 100);
         GoogleCloudMessageService.DeliverMessage("Your todays reward is ready");
@@ -138,7 +138,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J7_SettingsStoreControlsAndToggleSound()
+    public void SettingsStoreControlsAndToggleSound()
     {
         PlayerPrefs.SetInt("SoundON", 1);
         Scene7LevelManager settings = Scene.Build<Scene7LevelManager>();

@@ -16,7 +16,7 @@ public class MissionKindsTests
     [InlineData(typeof(Level6), typeof(Level6WinLost))]
     [InlineData(typeof(Level10), typeof(Level10WinLost))]
     [InlineData(typeof(Level14), typeof(Level14WinLost))]
-    public void J12_RaceCountsDownAndTheFirstCarHomeDecides(Type race, Type finish)
+    public void RaceCountsDownAndTheFirstCarHomeDecides(Type race, Type finish)
     {
         dynamic level = Scene.Mission(race);
         GameObject player = Scene.Player();
@@ -61,7 +61,7 @@ public class MissionKindsTests
     [InlineData(typeof(Level3), typeof(Level3Lost), "aiplayer", "myplayer")]
     [InlineData(typeof(Level8), typeof(Level8Lost), "aiplayer", "myplayer")]
     [InlineData(typeof(Level4), typeof(Level4Lost), "myplayer", "aiplayer")]
-    public void J13_ChaseIsLostWhenTheRightCarReachesTheLine(Type chase, Type lost, string loser, string other)
+    public void ChaseIsLostWhenTheRightCarReachesTheLine(Type chase, Type lost, string loser, string other)
     {
         dynamic level = Scene.Mission(chase);
         GameObject rival = new GameObject("aiplayer");
@@ -94,7 +94,7 @@ public class MissionKindsTests
     }
 
     [Fact]
-    public void J14_Level7BombPlantedInTimeWins()
+    public void Level7BombPlantedInTimeWins()
     {
         Level7 level = Scene.Mission<Level7>();
         Assert.StartsWith("01 : 29 : ", level.Timer.text);
@@ -181,7 +181,7 @@ public class MissionKindsTests
     }
 
     [Fact]
-    public void J15_AmbulanceFollowsWaypointsAndReachingWp9LosesLevel11()
+    public void AmbulanceFollowsWaypointsAndReachingWp9LosesLevel11()
     {
         Level11 level = Scene.Mission<Level11>();
         Ambulance ambulance = Scene.Build<Ambulance>(a => a.MainScript = level);
@@ -226,7 +226,7 @@ public class MissionKindsTests
     }
 
     [Fact]
-    public void J16_Level13CarRidesThePlatform()
+    public void Level13CarRidesThePlatform()
     {
         PlayerPrefs.SetString("carChoice", "Car_1");
         Level13 level = Scene.Build<Level13>(l =>

@@ -17,7 +17,7 @@ public class MissionTests
     }
 
     [Fact]
-    public void J11_MissionSpawnsTheCarCountsStarsAndPaysAWin()
+    public void MissionSpawnsTheCarCountsStarsAndPaysAWin()
     {
         PlayerPrefs.SetString("StarLevel", "09999999999999999");
         PlayerPrefs.SetInt("starHit", 2);

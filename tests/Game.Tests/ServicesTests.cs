@@ -15,7 +15,7 @@ public class ServicesTests
     }
 
     [Fact]
-    public void J8_UnpaidPurchaseCreditsNothing()
+    public void UnpaidPurchaseCreditsNothing()
     {
         GoogleBilling billing = Billing();
         foreach (Action buy in new Action[] { billing.Dollar_2, billing.Dollar_3, billing.Dollar_4, billing.Dollar_5, billing.BuyOffer })
@@ -57,7 +57,7 @@ public class ServicesTests
     }
 
     [Fact]
-    public void J9_AchievementsButtonConnectsAndShows()
+    public void AchievementsButtonConnectsAndShows()
     {
         Achievements achievements = Scene.Build<Achievements>();
         Host.Step();
@@ -93,7 +93,7 @@ public class ServicesTests
     }
 
     [Fact]
-    public void J10_LeaderboardShowsAndTakesTheXp()
+    public void LeaderboardShowsAndTakesTheXp()
     {
         PlayerPrefs.SetInt("xP", 321);
         LBGoogle leaderBoard = Scene.Build<LBGoogle>();
