@@ -93,7 +93,7 @@ public Level11 MainScript;
 			// Stops further physical contact between this waypoint and the ambulance.
 			Physics.IgnoreCollision(other.GetComponent<Collider>(), GetComponent<Collider>());
 			Debug.Log(wp.ToString());
-			Debug.Log((other.name).ToString());
+			Debug.Log(other.name);
 		wp++;
 		}
 	}

@@ -42,12 +42,10 @@ public class Customizations : MonoBehaviour
     {
         if(startShad)
         {
-            Customizations cust = this;
-
             // Get the sun rays
             Ray sunR = new Ray(sunObject.transform.position, sunObject.transform.forward);
 
-            Ray carR = new Ray(cust.transform.position, cust.transform.forward);
+            Ray carR = new Ray(transform.position, transform.forward);
 
             projector.gameObject.transform.localPosition = new Vector3(sunR.direction.x * carR.direction.z * -1,
             projector.gameObject.transform.localPosition.y, sunR.direction.z * carR.direction.z);

@@ -47,8 +47,7 @@ public class InitOneSig : MonoBehaviour {
 			PlayerPrefs.SetInt("OppoMsg",1);
 			dailyBonus.SetActive(true);
 			dailyReward = (int)UnityEngine.Random.Range(500f,1500f);
-			int x = dailyReward % 100;
-			dailyReward = dailyReward - x; 
+			dailyReward -= dailyReward % 100;
 
  			PlayerPrefs.SetInt("EarnedVDollar",PlayerPrefs.GetInt("EarnedVDollar")+dailyReward);
 			DailyBonusAmount.text = dailyReward.ToString();
@@ -66,8 +65,7 @@ public class InitOneSig : MonoBehaviour {
 			PlayerPrefs.SetInt("OppoMsg",1);
 			dailyBonus.SetActive(true);
 			dailyReward = (int)UnityEngine.Random.Range(500f,1500f);
-			int x = dailyReward % 100;
-			dailyReward = dailyReward - x;  
+			dailyReward -= dailyReward % 100;
 			PlayerPrefs.SetInt("EarnedVDollar",PlayerPrefs.GetInt("EarnedVDollar")+dailyReward);
 			DailyBonusAmount.text = dailyReward.ToString();
 			cashManager.VDUpdate();

@@ -52,7 +52,7 @@ PlayerPrefs.SetInt("starHit",0);
 		}
 		i++;
 }
-		playerCar = Instantiate (carInUse, spawnPoint.transform.position, spawnPoint.transform.rotation) as GameObject;
+		playerCar = Instantiate (carInUse, spawnPoint.transform.position, spawnPoint.transform.rotation);
 		carInUse = playerCar;
 		// Won and Loss find and destroy the car by this name.
 		carInUse.name = "myplayer";

@@ -46,7 +46,7 @@ public class Level10 : MonoBehaviour {
 			}
 			i++;
 		}
-		playerCarA = Instantiate (carInUse, spawnPointA.transform.position, spawnPointA.transform.rotation) as GameObject;
+		playerCarA = Instantiate (carInUse, spawnPointA.transform.position, spawnPointA.transform.rotation);
 		carInUse = playerCarA;
 		carInUse.name = "myplayer";
 		playerCarA.AddComponent<HitAndRun10>();
@@ -57,7 +57,7 @@ public class Level10 : MonoBehaviour {
 		// carInUse now points at the spawned A, so B is cloned from A, including HitAndRun10 and
 		// the disabled Customizations. The clone is renamed so the finish trigger can tell the
 		// cars apart.
-		playerCarB = Instantiate (carInUse, spawnPointB.transform.position, spawnPointB.transform.rotation) as GameObject;
+		playerCarB = Instantiate (carInUse, spawnPointB.transform.position, spawnPointB.transform.rotation);
 		carInUse = playerCarB;
 		carInUse.name = "aiplayer";
 		// B has no player input; it moves only once StartTimer enables its random input at GO.

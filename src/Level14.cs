@@ -45,7 +45,7 @@ public class Level14 : MonoBehaviour
 						i++;
 				}
 
-				playerCarA = (GameObject)Instantiate (carInUse, spawnPointA.transform.position, spawnPointA.transform.rotation);
+				playerCarA = Instantiate (carInUse, spawnPointA.transform.position, spawnPointA.transform.rotation);
 				carInUse = playerCarA;
 				// The name "myplayer" is how Won, Loss and Level14WinLost find this car, so it
 				// must not change.
@@ -57,7 +57,7 @@ public class Level14 : MonoBehaviour
 				// carInUse now holds playerCarA, so the AI car is cloned from the player's
 				// instance and also carries HitAndRun14 and the disabled Customizations and
 				// DisableOpponent.
-				playerCarB = (GameObject)Instantiate (carInUse, spawnPointB.transform.position, spawnPointB.transform.rotation);
+				playerCarB = Instantiate (carInUse, spawnPointB.transform.position, spawnPointB.transform.rotation);
 				carInUse = playerCarB;
 				// The name "aiplayer" is what Level14WinLost checks to call Loss.
 				carInUse.name = "aiplayer";

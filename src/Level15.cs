@@ -49,7 +49,7 @@ public class Level15 : MonoBehaviour
 						}
 						i++;
 				}
-				playerCarA = (GameObject)Instantiate (carInUse, spawnPointA.transform.position, spawnPointA.transform.rotation);
+				playerCarA = Instantiate (carInUse, spawnPointA.transform.position, spawnPointA.transform.rotation);
 				carInUse = playerCarA;
 				// Won and Loss find the car by the name "myplayer", so it must not change.
 				carInUse.name = "myplayer";
@@ -95,7 +95,7 @@ public class Level15 : MonoBehaviour
 						}
 						// oneTime2 makes the detonation run once. The bomb itself is destroyed 1 s
 						// later by invokemethod.
-						if ((time <= 0 && oneTime2 == false)) {
+						if (time <= 0 && oneTime2 == false) {
 								oneTime2 = true;
 								Timer.text = "0";
 								cameraShake.enabled = true;

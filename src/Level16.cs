@@ -54,7 +54,7 @@ public class Level16 : MonoBehaviour
         }
         // carInUse holds the last _cars entry whose name matches the "carChoice" pref; with no
         // match it stays as set in the Inspector, and if that is null Instantiate throws.
-        playerCarA = (GameObject)Instantiate(carInUse, spawnPointA.transform.position, spawnPointA.transform.rotation);
+        playerCarA = Instantiate(carInUse, spawnPointA.transform.position, spawnPointA.transform.rotation);
         carInUse = playerCarA;
         // Won and Loss find the player by this exact name, so renaming it breaks their Destroy
         // calls.

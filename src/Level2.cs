@@ -53,14 +53,14 @@ public class Level2 : MonoBehaviour
             }
             count++;
         }
-        playerCarA = (GameObject)Instantiate(carInUse, spawnPointA.transform.position, spawnPointA.transform.rotation);
+        playerCarA = Instantiate(carInUse, spawnPointA.transform.position, spawnPointA.transform.rotation);
         carInUse = playerCarA;
         carInUse.name = "myplayer";
         playerCarA.AddComponent<HitAndRun2>();
         playerCarA.GetComponent<DisableOpponent>().enabled = false;
         // The rival is cloned from the already-spawned player instance, so it also carries
         // HitAndRun2 and the disabled DisableOpponent.
-        playerCarB = (GameObject)Instantiate(carInUse, spawnPointB.transform.position, spawnPointB.transform.rotation);
+        playerCarB = Instantiate(carInUse, spawnPointB.transform.position, spawnPointB.transform.rotation);
         carInUse = playerCarB;
 
         // The rival needs a child named "CarBody" with a MeshRenderer; .material makes a
@@ -321,15 +321,15 @@ public class Level2 : MonoBehaviour
         // enabling CarControl.
         if (timerTime == 3)
         {
-            Timer.text = 3.ToString();
+            Timer.text = "3";
         }
         else if (timerTime == 2)
         {
-            Timer.text = 2.ToString();
+            Timer.text = "2";
         }
         else if (timerTime == 1)
         {
-            Timer.text = 1.ToString();
+            Timer.text = "1";
         }
         else if (timerTime == 0)
         {

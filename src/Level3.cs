@@ -45,7 +45,7 @@ public class Level3 : MonoBehaviour {
 
         // If no entry in _cars matches carChoice, carInUse stays whatever the inspector held, or
         // null, and Instantiate fails.
-        playerCarA = (GameObject)GameObject.Instantiate(carInUse, spawnPointA.transform.position, spawnPointA.transform.rotation);
+        playerCarA = GameObject.Instantiate(carInUse, spawnPointA.transform.position, spawnPointA.transform.rotation);
 
         carInUse = playerCarA;
         // Other scripts find the player by this name, and Won, Loss and the trigger script look it

@@ -57,11 +57,11 @@ public class Level4 : MonoBehaviour {
         // Any value other than 0 or 1 leaves playerCarA null, and the lines below then throw.
         if (PlayerPrefs.GetInt("level4Spawn") == 0)
         {
-            playerCarA = (GameObject)GameObject.Instantiate(carInUse, spawnPointA.transform.position, spawnPointA.transform.rotation);
+            playerCarA = GameObject.Instantiate(carInUse, spawnPointA.transform.position, spawnPointA.transform.rotation);
         }
         else if (PlayerPrefs.GetInt("level4Spawn") == 1)
         {
-            playerCarA = (GameObject)GameObject.Instantiate(carInUse, spawnPointB.transform.position, spawnPointB.transform.rotation);
+            playerCarA = GameObject.Instantiate(carInUse, spawnPointB.transform.position, spawnPointB.transform.rotation);
         }
 
         carInUse = playerCarA;

@@ -44,7 +44,7 @@ public class Level5 : MonoBehaviour {
             i++;
         }
 
-        playerCarA = (GameObject)GameObject.Instantiate(carInUse, spawnPointA.transform.position, spawnPointA.transform.rotation);
+        playerCarA = GameObject.Instantiate(carInUse, spawnPointA.transform.position, spawnPointA.transform.rotation);
 
         carInUse = playerCarA;
         // Other scripts find the player by this name.

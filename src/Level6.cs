@@ -73,7 +73,7 @@ public class Level6 : MonoBehaviour {
             i++;
         }
 
-        playerCarA = Instantiate(carInUse, spawnPointA.transform.position, spawnPointA.transform.rotation) as GameObject;
+        playerCarA = Instantiate(carInUse, spawnPointA.transform.position, spawnPointA.transform.rotation);
         carInUse = playerCarA;
         carInUse.name = "myplayer";
         //for FuelDamegeFun
@@ -84,7 +84,7 @@ public class Level6 : MonoBehaviour {
 
         // carInUse now refers to playerCarA, so the AI car is cloned from the player's instance,
         // including the HitAndRun6 added above and the disabled components.
-        playerCarB = Instantiate(carInUse, spawnPointB.transform.position, spawnPointB.transform.rotation) as GameObject;
+        playerCarB = Instantiate(carInUse, spawnPointB.transform.position, spawnPointB.transform.rotation);
         carInUse = playerCarB;
         carInUse.name = "aiplayer";
 
@@ -165,40 +165,34 @@ public class Level6 : MonoBehaviour {
         if (levelstar[5] == '0' && levelstar[6] == '9')
         {
 
-            string input = levelstar;
-            levelstar = input.Remove(5, 1);
+            levelstar = levelstar.Remove(5, 1);
             levelstar = levelstar.Insert(5, star.ToString());
 
-            input = levelstar;
-            levelstar = input.Remove(6, 1);
+            levelstar = levelstar.Remove(6, 1);
             levelstar = levelstar.Insert(6, "0");
             PlayerPrefs.SetString("StarLevel", levelstar);
 
         }
         else if (levelstar[5] == '0' && levelstar[6] != '9')
         {
-            string input = levelstar;
-            levelstar = input.Remove(5, 1);
+            levelstar = levelstar.Remove(5, 1);
             levelstar = levelstar.Insert(5, star.ToString());
             PlayerPrefs.SetString("StarLevel", levelstar);
 
         }
         else if (int.Parse(levelstar[5].ToString()) < star && levelstar[6] != '9')
         {
-            string input = levelstar;
-            levelstar = input.Remove(5, 1);
+            levelstar = levelstar.Remove(5, 1);
             levelstar = levelstar.Insert(5, star.ToString());
             PlayerPrefs.SetString("StarLevel", levelstar);
 
         }
         else if (int.Parse(levelstar[5].ToString()) < star && levelstar[6] == '9')
         {
-            string input = levelstar;
-            levelstar = input.Remove(5, 1);
+            levelstar = levelstar.Remove(5, 1);
             levelstar = levelstar.Insert(5, star.ToString());
 
-            input = levelstar;
-            levelstar = input.Remove(6, 1);
+            levelstar = levelstar.Remove(6, 1);
             levelstar = levelstar.Insert(6, "0");
             PlayerPrefs.SetString("StarLevel", levelstar);
         }

@@ -79,7 +79,7 @@ public class Level7 : MonoBehaviour {
 
         // Only the player car is spawned here; Loss still removes any "aiplayer" or "copCar" in
         // the scene by name.
-        playerCarA = Instantiate(carInUse, spawnPointA.transform.position, spawnPointA.transform.rotation) as GameObject;
+        playerCarA = Instantiate(carInUse, spawnPointA.transform.position, spawnPointA.transform.rotation);
         carInUse = playerCarA;
         carInUse.name = "myplayer";
         //for FuelDamegeFun
@@ -179,37 +179,31 @@ public class Level7 : MonoBehaviour {
         if (levelstar[6] == '0' && levelstar[7] == '9')
         {
 
-            string input = levelstar;
-            levelstar = input.Remove(6, 1);
+            levelstar = levelstar.Remove(6, 1);
             levelstar = levelstar.Insert(6, star.ToString());
 
-            input = levelstar;
-            levelstar = input.Remove(7, 1);
+            levelstar = levelstar.Remove(7, 1);
             levelstar = levelstar.Insert(7, "0");
             PlayerPrefs.SetString("StarLevel", levelstar);
         }
         else if (levelstar[6] == '0' && levelstar[7] != '9')
         {
-            string input = levelstar;
-            levelstar = input.Remove(6, 1);
+            levelstar = levelstar.Remove(6, 1);
             levelstar = levelstar.Insert(6, star.ToString());
             PlayerPrefs.SetString("StarLevel", levelstar);
         }
         else if (int.Parse(levelstar[6].ToString()) < star && levelstar[7] != '9')
         {
-            string input = levelstar;
-            levelstar = input.Remove(6, 1);
+            levelstar = levelstar.Remove(6, 1);
             levelstar = levelstar.Insert(6, star.ToString());
             PlayerPrefs.SetString("StarLevel", levelstar);
         }
         else if (int.Parse(levelstar[6].ToString()) < star && levelstar[7] == '9')
         {
-            string input = levelstar;
-            levelstar = input.Remove(6, 1);
+            levelstar = levelstar.Remove(6, 1);
             levelstar = levelstar.Insert(6, star.ToString());
 
-            input = levelstar;
-            levelstar = input.Remove(7, 1);
+            levelstar = levelstar.Remove(7, 1);
             levelstar = levelstar.Insert(7, "0");
             PlayerPrefs.SetString("StarLevel", levelstar);
         }

@@ -64,7 +64,7 @@ public class Level8 : MonoBehaviour
 
         // If no entry in _cars matches carChoice, carInUse keeps its Inspector value, and
         // Instantiate fails when that is unassigned.
-        playerCarA = (GameObject)Instantiate(carInUse, spawnPointA.transform.position, spawnPointA.transform.rotation);
+        playerCarA = Instantiate(carInUse, spawnPointA.transform.position, spawnPointA.transform.rotation);
 
         carInUse = playerCarA;
         // Other scripts find the player by this name through GameObject.Find and
@@ -101,7 +101,7 @@ public class Level8 : MonoBehaviour
             Loss();
         }
 
-        if ((Input.GetKey(KeyCode.Escape)))
+        if (Input.GetKey(KeyCode.Escape))
         {
             Application.LoadLevel("Scene3Level");
         }

@@ -76,7 +76,7 @@ public class Level9 : MonoBehaviour {
             Count++;
         }
 
-        playerCarA = (GameObject)Instantiate(carInUse, spawnPointA.transform.position, spawnPointA.transform.rotation);
+        playerCarA = Instantiate(carInUse, spawnPointA.transform.position, spawnPointA.transform.rotation);
 
         carInUse = playerCarA;
         carInUse.name = "myplayer";
@@ -108,7 +108,7 @@ public class Level9 : MonoBehaviour {
             Loss();
         }
 
-        if ((Input.GetKey(KeyCode.Escape)))
+        if (Input.GetKey(KeyCode.Escape))
         {
             Application.LoadLevel("Scene3Level");
         }
@@ -124,7 +124,7 @@ public class Level9 : MonoBehaviour {
             int left = i % 60;
 
             if(!oneTime2)
-                Timer.text = string.Format("{0:00} : {1:00} : {2:000}", left, seconds, fraction); ;
+                Timer.text = string.Format("{0:00} : {1:00} : {2:000}", left, seconds, fraction);
 
             // oneTime2 freezes the display at "0" and schedules Loss only once; the 3 s delay
             // leaves time for the camera shake.

@@ -115,7 +115,7 @@ public class Scene4LevelManager : MonoBehaviour {
 			buyCar.SetActive(true);
 			VDReq.text = VDForCar[carNo];
 			// XP still missing: 500 required with 320 earned shows 180.
-			XPRem.text = ((int.Parse(XPForCar[carNo])) - (myXP)).ToString();
+			XPRem.text = (int.Parse(XPForCar[carNo]) - myXP).ToString();
 		}
 		else if(LevelNo >= higherCarNo*6)
 		{
@@ -224,9 +224,7 @@ public class Scene4LevelManager : MonoBehaviour {
 		GetComponent<AudioSource>().PlayOneShot(sound);
 		// Price scales with the empty part of the bar at 250 V$ for a full tank: a bar at 0.08
 		// costs 0.92 * 250 = 230.
-		float fillAmount = fuelBar.fillAmount;
-		fillAmount = 1-fillAmount;
-		amount= fillAmount*250.0f;
+		amount = (1 - fuelBar.fillAmount) * 250.0f;
 		// The shown price is truncated toward zero; RefillUsingVD checks and charges that value.
 		int amountPrint = (int)amount;
 		
@@ -243,10 +241,8 @@ public class Scene4LevelManager : MonoBehaviour {
 	public void RepairUI()
 	{
 		GetComponent<AudioSource>().PlayOneShot(sound);
-		float DamageAmountNo = DamageBar.fillAmount;
-		DamageAmountNo = 1-DamageAmountNo;
 		// Repair is 500 V$ for an empty bar, so a bar at 0.1 costs 450.
-		amount2= DamageAmountNo*500.0f;
+		amount2 = (1 - DamageBar.fillAmount) * 500.0f;
 		int amountPrint = (int)amount2;
 		DamageAmount.text = amountPrint.ToString() + " V$:";
 		

@@ -60,12 +60,10 @@ public class StarLevelManager : MonoBehaviour {
 				// below, so it adds nothing to countStar.
 				Lock[counter].SetActive(true);
 				LevelNo[counter].SetActive(false);
-				i.text = string.Empty;;
+				i.text = string.Empty;
 			}
 			if(levelStar[counter] == '0')
 			{
-				
-			    countStar = countStar+0;
 				i.text = "☆" + "  " + "☆" + "  " + "☆";
 			}
 			else  if(levelStar[counter] == '1')
@@ -87,11 +85,11 @@ public class StarLevelManager : MonoBehaviour {
 		}
 		
 		// The total is shown out of 45, i.e. 15 levels at 3 stars each.
-		PlayerPrefs.SetInt("countStar", (int)countStar);
-		StarCountAmount.text = (countStar).ToString() + "/45";
+		PlayerPrefs.SetInt("countStar", countStar);
+		StarCountAmount.text = countStar.ToString() + "/45";
 		
 		//Rate us popUp
-		if(PlayerPrefs.GetInt("rateUs") % (5) == 0 && PlayerPrefs.GetInt("rated") == 2)
+		if(PlayerPrefs.GetInt("rateUs") % 5 == 0 && PlayerPrefs.GetInt("rated") == 2)
 		{
 			// Only shown while "rated" is 2, the value onRatePopUpClose stores for "remind later".
 			AndroidDialog myPopUp = AndroidDialog.Create("Car Simulator 3D","Enjoying This Game?","Yes!","Not Really");
@@ -205,8 +203,7 @@ public class StarLevelManager : MonoBehaviour {
 			
 			// The stored level is 1-based: button "4" saves LevelNo 5 and scene "level5", which
 			// Scene4LevelManager uses for the car-tier check and loading.
-			int selectedLevel = int.Parse(btnName);
-			selectedLevel++;
+			int selectedLevel = levelNolock + 1;
 			PlayerPrefs.SetInt("LevelNo",selectedLevel);
 			PlayerPrefs.SetString("LevelSeleced", "level" + selectedLevel.ToString());
 		}
