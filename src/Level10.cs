@@ -64,8 +64,8 @@ public class Level10 : MonoBehaviour {
 		playerCarB.GetComponent<EVP.VehicleStandardInput>().enabled=false;
 		// Needs a "CarBody" child with a MeshRenderer. Reading .material gives B its own material
 		// copy, so A keeps its colour.
-		MeshRenderer customGreen = playerCarB.gameObject.transform.Find("CarBody").GetComponent<MeshRenderer>();
-		customGreen.material.SetColor("_Color", 
+		MeshRenderer body = playerCarB.gameObject.transform.Find("CarBody").GetComponent<MeshRenderer>();
+		body.material.SetColor("_Color", 
 		new Color(UnityEngine.Random.Range(0F, 1F),
 		UnityEngine.Random.Range(0F, 1F),
 		UnityEngine.Random.Range(0F, 1F),1));

@@ -26,7 +26,7 @@ public class Level15 : MonoBehaviour
 		public Text Timer;
 		private int timerTime = 3;
 		public CameraShake cameraShake;
-		bool oneTime2;
+		bool timeUp;
 		int star;
 		bool bombBool;
 		public bool oneTime3;
@@ -83,26 +83,26 @@ public class Level15 : MonoBehaviour
 				}
 				if (startTimer) {
 						// Timer format: with time 75.5, minutes is 1, seconds is 15 and
-						// milliseconds is 50. The first frame shows about "00 : 14 : 098".
+						// hundredths is 50. The first frame shows about "00 : 14 : 098".
 						time -= Time.deltaTime;
 						int seconds = (int)(time % 60);
-						int fraction = (int)(time / 60);
-						int minutes = fraction % 60;
-						int milliseconds = (int)((time * 100) % 100);
-						if (oneTime2 == false) {
-								Timer.text = string.Format ("{0:00} : {1:00} : {2:000}", minutes, seconds, milliseconds);
+						int totalMinutes = (int)(time / 60);
+						int minutes = totalMinutes % 60;
+						int hundredths = (int)((time * 100) % 100);
+						if (timeUp == false) {
+								Timer.text = string.Format ("{0:00} : {1:00} : {2:000}", minutes, seconds, hundredths);
 								
 						}
-						// oneTime2 makes the detonation run once. The bomb itself is destroyed 1 s
-						// later by invokemethod.
-						if (time <= 0 && oneTime2 == false) {
-								oneTime2 = true;
+						// timeUp makes the detonation run once. The bomb itself is destroyed 1 s
+						// later by DestroyBomb.
+						if (time <= 0 && timeUp == false) {
+								timeUp = true;
 								Timer.text = "0";
 								cameraShake.enabled = true;
 								Destroy (destory1);
 								Destroy (destory2);
 								Destroy (Timer.gameObject);
-								Invoke ("invokemethod", 1);
+								Invoke ("DestroyBomb", 1);
 						}
 				}
 				if (bombBool) {
@@ -124,7 +124,7 @@ public class Level15 : MonoBehaviour
 		
 		}
 
-		void invokemethod ()
+		void DestroyBomb ()
 		{
 				Destroy (Bomb);
 		}

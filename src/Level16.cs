@@ -39,11 +39,11 @@ public class Level16 : MonoBehaviour
         // starHit is reset here and read in Won as the star count; the level expects it to end
         // between 0 and 3.
         PlayerPrefs.SetInt("starHit",0);
-        foreach(var aff in _cars)
+        foreach(var car in _cars)
         {
-            if(aff.name == PlayerPrefs.GetString("carChoice"))
+            if(car.name == PlayerPrefs.GetString("carChoice"))
             {
-                carInUse = aff; 
+                carInUse = car; 
                 // count is the index in _cars, so "FuelPP"/"DamagePP" become keys like "FuelPP2"
                 // for the third car; reordering _cars changes which stored fuel and damage a car
                 // uses.

@@ -43,11 +43,11 @@ public class Level2 : MonoBehaviour
     {
         int count = 0;
         PlayerPrefs.SetInt("starHit",0);
-        foreach(var aff in _cars)
+        foreach(var car in _cars)
         {
-            if(aff.name == PlayerPrefs.GetString("carChoice"))
+            if(car.name == PlayerPrefs.GetString("carChoice"))
             {
-                carInUse = aff; 
+                carInUse = car; 
                 PlayerPrefs.SetString("FuelPP","FuelPP" + count);
                 PlayerPrefs.SetString("DamagePP","DamagePP" + count);
             }
@@ -65,8 +65,8 @@ public class Level2 : MonoBehaviour
 
         // The rival needs a child named "CarBody" with a MeshRenderer; .material makes a
         // per-instance copy so recolouring leaves the player's car unchanged.
-        var sr =  playerCarB.gameObject.transform.Find("CarBody").GetComponent<MeshRenderer>();
-        sr.material.SetColor("_Color",new Color(UnityEngine.Random.Range(0.0f,1.0f),UnityEngine.Random.Range(0.0f,1.0f),UnityEngine.Random.Range(0.0f,1.0f),1.0f ));
+        var body =  playerCarB.gameObject.transform.Find("CarBody").GetComponent<MeshRenderer>();
+        body.material.SetColor("_Color",new Color(UnityEngine.Random.Range(0.0f,1.0f),UnityEngine.Random.Range(0.0f,1.0f),UnityEngine.Random.Range(0.0f,1.0f),1.0f ));
 
         carInUse.name = "aiplayer";
         // Player input is turned off on the rival; it only moves once StartTimer enables

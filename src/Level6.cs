@@ -59,11 +59,11 @@ public class Level6 : MonoBehaviour {
         int i = 0;
         // Reset so the star count read in Won only counts stars hit during this run.
         PlayerPrefs.SetInt("starHit", 0);
-        foreach (GameObject gx in _cars)
+        foreach (GameObject car in _cars)
         {
-            if (gx.name == PlayerPrefs.GetString("carChoice"))
+            if (car.name == PlayerPrefs.GetString("carChoice"))
             {
-                carInUse = gx;
+                carInUse = car;
                 // i is the prefab's index in _cars, so the fuel and damage keys follow array
                 // order; reordering _cars moves saved fuel and damage to another car.
                 PlayerPrefs.SetString("FuelPP", "FuelPP" + i.ToString());

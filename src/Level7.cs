@@ -49,7 +49,7 @@ public class Level7 : MonoBehaviour {
     private float time =90;
     bool bombBool = false;
 
-    bool oneTime2 = false;
+    bool timeUp = false;
 
     private bool wonlose = false;
 
@@ -63,11 +63,11 @@ public class Level7 : MonoBehaviour {
     {
         int i = 0;
         PlayerPrefs.SetInt("starHit", 0);
-        foreach (GameObject gx in _cars)
+        foreach (GameObject car in _cars)
         {
-            if (gx.name == PlayerPrefs.GetString("carChoice"))
+            if (car.name == PlayerPrefs.GetString("carChoice"))
             {
-                carInUse = gx;
+                carInUse = car;
                 // The fuel and damage keys follow the index in _cars, so the array order must
                 // match the one in the other levels.
                 PlayerPrefs.SetString("FuelPP", "FuelPP" + i.ToString());
@@ -120,14 +120,14 @@ public class Level7 : MonoBehaviour {
 
         mins = mins % 60;
 
-        int milisecs = (int)((time * 100) % 100);
-        if (!oneTime2)
-            Timer.text = string.Format("{0:00} : {1:00} : {2:000}", mins, secs, milisecs);
-        // oneTime2 makes the timeout run once. It shakes the camera unless a result is already
+        int hundredths = (int)((time * 100) % 100);
+        if (!timeUp)
+            Timer.text = string.Format("{0:00} : {1:00} : {2:000}", mins, secs, hundredths);
+        // timeUp makes the timeout run once. It shakes the camera unless a result is already
         // shown, and Loss follows 3 seconds later unless a win has already set wonlose.
-        if ( time <= 0 && oneTime2 == false)
+        if ( time <= 0 && timeUp == false)
         {
-            oneTime2 = true;
+            timeUp = true;
             Timer.text = "0";
             if (!wonlose)
                 cameraShake.enabled = true;

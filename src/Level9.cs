@@ -39,7 +39,7 @@ public class Level9 : MonoBehaviour {
     bool wonlose;
     string levelstar;
     public CameraShake cameraShake;
-    bool oneTime2;
+    bool timeUp;
     int star = 0;
 
     bool bombBool;
@@ -119,18 +119,18 @@ public class Level9 : MonoBehaviour {
 
             // Example: time 75.5 shows "01 : 15 : 050". The left field is minutes, wrapped at 60.
             var seconds = (int)(time % 60);//Use the euclidean division for the seconds.
-            var fraction = (int)((time * 100) % 100);
-            int i = (int)time / 60;
-            int left = i % 60;
+            var hundredths = (int)((time * 100) % 100);
+            int totalMinutes = (int)time / 60;
+            int minutes = totalMinutes % 60;
 
-            if(!oneTime2)
-                Timer.text = string.Format("{0:00} : {1:00} : {2:000}", left, seconds, fraction);
+            if(!timeUp)
+                Timer.text = string.Format("{0:00} : {1:00} : {2:000}", minutes, seconds, hundredths);
 
-            // oneTime2 freezes the display at "0" and schedules Loss only once; the 3 s delay
+            // timeUp freezes the display at "0" and schedules Loss only once; the 3 s delay
             // leaves time for the camera shake.
-            if(time <= 0 && !oneTime2)
+            if(time <= 0 && !timeUp)
             {
-                oneTime2 = true;
+                timeUp = true;
                 Timer.text = "0";
                 if (!wonlose)
                     cameraShake.enabled = true;

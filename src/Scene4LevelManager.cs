@@ -31,8 +31,8 @@ public class Scene4LevelManager : MonoBehaviour {
 	public GameObject LoadingTxt;
 
 
-	private float amount;
-	private float amount2;
+	private float refillPrice;
+	private float repairPrice;
 	
 	private bool ColorBool = false;
 	
@@ -224,9 +224,9 @@ public class Scene4LevelManager : MonoBehaviour {
 		GetComponent<AudioSource>().PlayOneShot(sound);
 		// Price scales with the empty part of the bar at 250 V$ for a full tank: a bar at 0.08
 		// costs 0.92 * 250 = 230.
-		amount = (1 - fuelBar.fillAmount) * 250.0f;
+		refillPrice = (1 - fuelBar.fillAmount) * 250.0f;
 		// The shown price is truncated toward zero; RefillUsingVD checks and charges that value.
-		int amountPrint = (int)amount;
+		int amountPrint = (int)refillPrice;
 		
 		
 		FuelAmount.text = amountPrint.ToString() + " V$:";
@@ -242,8 +242,8 @@ public class Scene4LevelManager : MonoBehaviour {
 	{
 		GetComponent<AudioSource>().PlayOneShot(sound);
 		// Repair is 500 V$ for an empty bar, so a bar at 0.1 costs 450.
-		amount2 = (1 - DamageBar.fillAmount) * 500.0f;
-		int amountPrint = (int)amount2;
+		repairPrice = (1 - DamageBar.fillAmount) * 500.0f;
+		int amountPrint = (int)repairPrice;
 		DamageAmount.text = amountPrint.ToString() + " V$:";
 		
 		RepairPopUp.SetActive(true);
@@ -272,10 +272,10 @@ public class Scene4LevelManager : MonoBehaviour {
 	{
 		GetComponent<AudioSource>().PlayOneShot(sound);
 		carNo = PlayerPrefs.GetInt("CarInUse");
-		// amount is only set by RefillUI, so that popup must have been opened first.
-		if(PlayerPrefs.GetInt("EarnedVDollar") >= (int)amount)
+		// refillPrice is only set by RefillUI, so that popup must have been opened first.
+		if(PlayerPrefs.GetInt("EarnedVDollar") >= (int)refillPrice)
 		{
-			PlayerPrefs.SetInt("EarnedVDollar",PlayerPrefs.GetInt("EarnedVDollar")-(int)amount);
+			PlayerPrefs.SetInt("EarnedVDollar",PlayerPrefs.GetInt("EarnedVDollar")-(int)refillPrice);
 			fuelBar.fillAmount = 1.0f;
 			// Fuel is stored per car under "FuelPP" plus the car number.
 			PlayerPrefs.SetFloat("FuelPP" + carNo.ToString(), fuelBar.fillAmount);
@@ -300,9 +300,9 @@ public class Scene4LevelManager : MonoBehaviour {
 	{
 		GetComponent<AudioSource>().PlayOneShot(sound);
 		carNo = PlayerPrefs.GetInt("CarInUse");
-		if(PlayerPrefs.GetInt("EarnedVDollar") >= (int)amount2)
+		if(PlayerPrefs.GetInt("EarnedVDollar") >= (int)repairPrice)
 		{
-			PlayerPrefs.SetInt("EarnedVDollar",PlayerPrefs.GetInt("EarnedVDollar")-(int)amount2);
+			PlayerPrefs.SetInt("EarnedVDollar",PlayerPrefs.GetInt("EarnedVDollar")-(int)repairPrice);
 			DamageBar.fillAmount = 1.0f;
 			PlayerPrefs.SetFloat("DamagePP" + carNo.ToString(), DamageBar.fillAmount);
 			cashManager.VDUpdate();

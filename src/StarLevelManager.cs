@@ -51,7 +51,7 @@ public class StarLevelManager : MonoBehaviour {
 		// It must be at least as long as starLevel or indexing throws.
 		levelStar = PlayerPrefs.GetString("StarLevel");
 		int counter = 0;
-		foreach (Text i in starLevel)
+		foreach (Text starText in starLevel)
 		{
 			Debug.Log(levelStar[counter].ToString());
 			if(levelStar[counter] == '9')
@@ -60,26 +60,26 @@ public class StarLevelManager : MonoBehaviour {
 				// below, so it adds nothing to countStar.
 				Lock[counter].SetActive(true);
 				LevelNo[counter].SetActive(false);
-				i.text = string.Empty;
+				starText.text = string.Empty;
 			}
 			if(levelStar[counter] == '0')
 			{
-				i.text = "☆" + "  " + "☆" + "  " + "☆";
+				starText.text = "☆" + "  " + "☆" + "  " + "☆";
 			}
 			else  if(levelStar[counter] == '1')
 			{
 				countStar = countStar+1;
-				i.text = "★" + "  " + "☆" + "  " + "☆";
+				starText.text = "★" + "  " + "☆" + "  " + "☆";
 			}
 			else  if(levelStar[counter] == '2')
 			{
 				countStar = countStar+2;
-				i.text = "★" + "  " + "★" + "  " + "☆";
+				starText.text = "★" + "  " + "★" + "  " + "☆";
 			}
 			else  if(levelStar[counter] == '3')
 			{
 				countStar = countStar+3;
-				i.text = "★" + "  " + "★" + "  " + "★";
+				starText.text = "★" + "  " + "★" + "  " + "★";
 			}
 			counter++;
 		}
@@ -116,11 +116,11 @@ public class StarLevelManager : MonoBehaviour {
 	public void BtnClick()
 	{
 		GetComponent<AudioSource>().PlayOneShot(sound);
-		// Invoke looks up the method by name, so the string must match LaunchProjectile.
-		Invoke("LaunchProjectile" , 0.1f);
+		// Invoke looks up the method by name, so the string must match ShowMissionDetail.
+		Invoke("ShowMissionDetail" , 0.1f);
 	}
 	
-	void LaunchProjectile()
+	void ShowMissionDetail()
 	{
 		int levelNolock = int.Parse(btnName);
 		// Locked levels ('9') open no brief.
