@@ -51,7 +51,7 @@ public class Level13 : MonoBehaviour
 			i++;
 		}
 		// The spawn rotation is fixed at zero instead of being copied from a spawn point.
-		playerCarA = Instantiate (carInUse, TransformForCar.transform.position, Quaternion.Euler(0f,0f,0f));
+		playerCarA = Instantiate (carInUse, TransformForCar.transform.position, Quaternion.identity);
 		carInUse = playerCarA;
 		carInUse.name = "myplayer";
 		playerCarA.AddComponent<HitAndRun13> ();

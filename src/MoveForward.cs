@@ -13,7 +13,7 @@ public class MoveForward : MonoBehaviour
     void Update()
     {
         // Fixed step per frame with no deltaTime, so speed changes with frame rate.
-        transform.Translate(new Vector3(1, 0, 0) * 0.5f);
+        transform.Translate(Vector3.right * 0.5f);
     }
 
 }

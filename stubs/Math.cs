@@ -16,6 +16,7 @@ namespace UnityEngine
         public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
         public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
         public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
+        public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
 
         public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
 
@@ -63,7 +64,7 @@ namespace UnityEngine
 
         public static Quaternion Euler(float x, float y, float z)
         {
-            return AngleAxis(y, Vector3.up) * AngleAxis(x, new Vector3(1f, 0f, 0f)) * AngleAxis(z, Vector3.forward);
+            return AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
         }
 
         public static Quaternion Euler(Vector3 euler) { return Euler(euler.x, euler.y, euler.z); }
@@ -76,7 +77,7 @@ namespace UnityEngine
             Vector3 f = forward.normalized;
             if (f.magnitude < 1e-5f) return identity;
             Vector3 r = Vector3.Cross(Vector3.up, f).normalized;
-            if (r.magnitude < 1e-5f) r = new Vector3(1f, 0f, 0f);
+            if (r.magnitude < 1e-5f) r = Vector3.right;
             Vector3 u = Vector3.Cross(f, r);
             // Rotation matrix with columns r, u, f turned into a quaternion.
             float trace = r.x + u.y + f.z;
